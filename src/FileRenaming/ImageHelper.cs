@@ -87,9 +87,9 @@ namespace FileRenaming
 				// For example, prefix "IR_" and "C:\p\a.png" give "C:\p\IR_a.jpg" when a JPEG
 				// encoder exists, otherwise "C:\p\IR_a.png".
 				if (Jpg != null)
-					TempFileName += "\\" + m_szFilePrefix + System.IO.Path.GetFileNameWithoutExtension(m_Item.m_sFileName) + ".jpg";
+					TempFileName += System.IO.Path.DirectorySeparatorChar + m_szFilePrefix + System.IO.Path.GetFileNameWithoutExtension(m_Item.m_sFileName) + ".jpg";
 				else
-					TempFileName += "\\" + m_szFilePrefix + System.IO.Path.GetFileName(m_Item.m_sFileName);
+					TempFileName += System.IO.Path.DirectorySeparatorChar + m_szFilePrefix + System.IO.Path.GetFileName(m_Item.m_sFileName);
 
 
 				// try to create the file if it does not exist

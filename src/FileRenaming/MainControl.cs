@@ -926,8 +926,6 @@ namespace FileRenaming
         void StartModifyFiles()
         {
             WorkerClass myWorker = CreateWorker();
-            myWorker.AddMessage += this.worker_AddMessage;
-            myWorker.UpdateUI += this.worker_UpdateUI;
 
             mMyThread = new System.Threading.Thread(new System.Threading.ThreadStart(myWorker.ModifyFiles));
             mMyThread.Name = "Modify Files - Created at " + System.DateTime.Now.ToString();
@@ -1404,8 +1402,6 @@ namespace FileRenaming
 			// Random renaming uses the same worker and wait-dialog pattern, with append mode off.
 			m_bAppendMode = false;
             WorkerClass myWorker = CreateWorker();
-            myWorker.AddMessage += this.worker_AddMessage;
-            myWorker.UpdateUI += this.worker_UpdateUI;
 
             mMyThread = new System.Threading.Thread(new System.Threading.ThreadStart(myWorker.RenameRandom));
             mMyThread.Name = "Modify Files - Created at " + System.DateTime.Now.ToString();

@@ -53,8 +53,13 @@ namespace FileRenaming
 		/// </summary>
 		public void AppendMessage( string a_szMessage )
 		{
-			// Writes to the TextBox directly, so it must run on the thread that owns the control,
-			// and SetLogingChannel must have been called first.
+			// A call from another thread, such as ImageHelper's on a worker thread, is handed to
+			// the thread that owns the TextBox. SetLogingChannel must have been called first.
+			if( m_Texbox.InvokeRequired )
+			{
+				m_Texbox.Invoke( new System.Action<string>( AppendMessage ), a_szMessage );
+				return;
+			}
 			m_Texbox.AppendText( a_szMessage );
 			m_Queue.Enqueue( a_szMessage );
 		}

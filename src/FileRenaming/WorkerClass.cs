@@ -196,7 +196,7 @@ namespace FileRenaming
                         // Dates already collected on an earlier run are kept and not read again.
                         if (!fp.m_bDataCollected)
                         {
-                            if (m_Configuration.m_FirstDataCollectionMode == Configuration.DataCollectionModes.DTOriginalExifDate)
+                            if (m_Configuration.m_FirstDataCollectionMode == Configuration.DataCollectionModes.DTPictureTaken)
                             {
                                 gma.Drawing.ImageInfo.Info imageInfo = new gma.Drawing.ImageInfo.Info(fp.m_sFileName);
                                 DateTime dtCreationTime = new DateTime();
