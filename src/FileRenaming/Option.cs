@@ -157,7 +157,7 @@ namespace FileRenaming
 			// 
 			this.AcceptButton = this.buttonOK;
 			this.CancelButton = this.buttonCancel;
-			this.ClientSize = new System.Drawing.Size(592, 560);
+			this.ClientSize = new System.Drawing.Size(592, 440);
 			this.Controls.Add(this.tabControlOptions);
 			this.Controls.Add(this.panelButtons);
 			this.Name = "Option";

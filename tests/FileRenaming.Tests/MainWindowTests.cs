@@ -140,7 +140,7 @@ namespace FileRenaming.Tests
 		[Fact]
 		public void ViewItemsStayInStep()
 		{
-			MainControl form = Window(Ui.Picture(m_szFolder, "a.jpg"));
+			MainControl form = Window(Ui.Picture(m_szFolder, "a.jpg", 2000));
 			Ui.Find<ListBox>(form, "listBoxFileList").SelectedIndex = 0;
 			MenuItem autoFit = Ui.FindItem(form.Menu.MenuItems, "Image Auto Fit");
 			ContextMenu context = Ui.Find<PictureBox>(form, "pictureBoxPreview").ContextMenu;
@@ -151,6 +151,12 @@ namespace FileRenaming.Tests
 			Assert.False(autoFit.Checked);
 			Assert.False(context.MenuItems[0].Checked);
 			Assert.Equal(PictureBoxSizeMode.AutoSize, preview.SizeMode);
+
+			// With auto fit off, a drag scrolls the picture one pixel per move.
+			Ui.Invoke(form, "pictureBoxPreview_MouseDown", preview, new MouseEventArgs(MouseButtons.Left, 1, 10, 10, 0));
+			Ui.Invoke(form, "pictureBoxPreview_MouseMove", preview, new MouseEventArgs(MouseButtons.Left, 0, 30, 30, 0));
+			Ui.Invoke(form, "pictureBoxPreview_MouseUp", preview, new MouseEventArgs(MouseButtons.Left, 1, 30, 30, 0));
+			Assert.Equal(new Point(-1, -1), Ui.Find<Panel>(form, "panelPicture").AutoScrollPosition);
 
 			context.MenuItems[0].PerformClick();
 			Assert.True(autoFit.Checked);

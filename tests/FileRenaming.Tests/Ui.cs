@@ -153,10 +153,10 @@ namespace FileRenaming.Tests
 		/// <summary>
 		/// A plain JPEG, with no EXIF date.
 		/// </summary>
-		public static string Picture(string a_Folder, string a_Name)
+		public static string Picture(string a_Folder, string a_Name, int a_nWidth = 64)
 		{
 			string szPath = Path.Combine(a_Folder, a_Name);
-			using (Bitmap bitmap = new Bitmap(64, 48))
+			using (Bitmap bitmap = new Bitmap(a_nWidth, a_nWidth * 3 / 4))
 			{
 				using (Graphics graphics = Graphics.FromImage(bitmap))
 				{
