@@ -26,6 +26,7 @@ namespace FileRenaming
 		#region Constructors
 		public CustomTextConfigurator()
 		{
+			InitializeComponent();
 		}
 
 		public CustomTextConfigurator(string a_szCustomText, Font a_FontOption, Color a_FontColor)

@@ -19,6 +19,7 @@ namespace FileRenaming
 		#region Constructors
 		public DataCollectionConfigurator()
 		{
+			InitializeComponent();
 		}
 
 		public DataCollectionConfigurator(Configuration.DataCollectionModes a_FirstDataCollectionMode,

@@ -77,11 +77,11 @@ namespace FileRenaming
 
 		#region Constructor and Initialisation
 		/// <summary>
-		/// Creates no controls. CustomFormat, ValidateContent and the handlers need textBoxCustom
-		/// and textBoxResult, which only the other constructor creates.
+		/// Creates the controls only, as the designer needs them.
 		/// </summary>
 		public DateTimeFormatConfigurator()
 		{
+			InitializeComponent();
 		}
 
 		public DateTimeFormatConfigurator( Configuration.DateFormat a_DateFormat, string a_szText  )
@@ -96,10 +96,10 @@ namespace FileRenaming
             textBoxCustom.Text = a_szText;
 
 			// Setting Checked raises CheckedChanged. The designer leaves radioButtonCustom
-			// checked, so choosing another button first unchecks it, and its handler writes
-			// Custom. WinForms unchecks siblings before raising the event for the newly checked
-			// button, so that button's handler writes last and m_DateFormat ends equal to
-			// a_DateFormat.
+			// checked, so choosing another button first unchecks it, and its handler only
+			// disables the custom box. WinForms unchecks siblings before raising the event for
+			// the newly checked button, so that button's handler writes last and m_DateFormat
+			// ends equal to a_DateFormat.
 			switch( m_DateFormat )
 			{
 				case Configuration.DateFormat.Long:
@@ -308,14 +308,17 @@ namespace FileRenaming
 		#region Event method
 		/// <summary>
 		/// Runs on both check and uncheck. Enabled follows Checked, so the custom box is editable
-		/// only while Custom is selected. A rejected pattern throws out of this handler; only
-		/// buttonValidate_Click and ValidateContent catch it.
+		/// only while Custom is selected. Only a check selects Custom and shows the preview, as
+		/// Validate does, so a rejected pattern gives its message instead of throwing.
 		/// </summary>
 		private void radioButtonCustom_CheckedChanged(object sender, System.EventArgs e)
 		{
-			m_DateFormat = Configuration.DateFormat.Custom;
 			textBoxCustom.Enabled = radioButtonCustom.Checked;
-			textBoxResult.Text = DateFormatResult(DateTime.Now, m_DateFormat, textBoxCustom.Text);
+			if (radioButtonCustom.Checked)
+			{
+				m_DateFormat = Configuration.DateFormat.Custom;
+				buttonValidate_Click(sender, e);
+			}
 		}
 
 		private void radioButtonLongFormat_CheckedChanged(object sender, System.EventArgs e)

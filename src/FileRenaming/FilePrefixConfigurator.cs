@@ -41,6 +41,7 @@ namespace FileRenaming
         #region Constructors
         public FilePrefixConfigurator()
         {
+            InitializeComponent();
         }
 
         public FilePrefixConfigurator(Configuration.FilePrefixMode a_FilePrefixMode,

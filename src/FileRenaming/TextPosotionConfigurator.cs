@@ -36,6 +36,7 @@ namespace FileRenaming
         #region Constructors
 		public TextPosotionConfigurator()
 		{
+			InitializeComponent();
 		}
 
 		public TextPosotionConfigurator(Configuration.Position a_Position)

@@ -110,8 +110,21 @@ namespace FileRenaming.Tests
 			Assert.Equal("07:08 06-05-2020", DateTimeFormatConfigurator.DateFormatResult(date, Configuration.DateFormat.Compact, ""));
 			Assert.Equal("06-05-2020", DateTimeFormatConfigurator.DateFormatResult(date, Configuration.DateFormat.Short, ""));
 			Assert.Equal("2020 05", DateTimeFormatConfigurator.DateFormatResult(date, Configuration.DateFormat.Custom, "yyyy MM"));
-			Exception refused = Assert.ThrowsAny<Exception>(() => new DateTimeFormatConfigurator(Configuration.DateFormat.Custom, "%").ValidateContent());
+			DateTimeFormatConfigurator format = new DateTimeFormatConfigurator(Configuration.DateFormat.Custom, "%");
+			Exception refused = Assert.ThrowsAny<Exception>(() => format.ValidateContent());
 			Assert.Equal("Invalid DateTime Format", refused.Message);
+
+			// The refused pattern does not keep another format from being chosen.
+			Ui.Find<RadioButton>(format, "radioButtonShort").Checked = true;
+			Assert.Equal(Configuration.DateFormat.Short, format.DateFormatValue);
+		}
+
+		[Fact]
+		public void TextPositionMadeAsTheDesignerMakesItTakesAPosition()
+		{
+			TextPosotionConfigurator position = new TextPosotionConfigurator();
+			position.Position = Configuration.Position.Center;
+			Assert.True(Ui.Find<RadioButton>(position, "radioButtonCenter").Checked);
 		}
 
 		[Fact]
