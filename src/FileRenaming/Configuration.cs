@@ -107,9 +107,25 @@ namespace FileRenaming
 			m_szFontName = value.Name;
 			m_fFontSize = value.Size;
 		}
+		[XmlIgnore]
 		public Color m_FontColor;
-		private string m_szFontName;
-		private float m_fFontSize;
+		public string m_szFontName;
+		public float m_fFontSize;
+
+		/// <summary>
+		/// m_FontColor in the XML file, as its ARGB value, since a Color has no XML form.
+		/// </summary>
+		public int FontColorArgb
+		{
+			get
+			{
+				return m_FontColor.ToArgb();
+			}
+			set
+			{
+				m_FontColor = Color.FromArgb(value);
+			}
+		}
 		
 		/// <summary>
 		/// These defaults apply to a new configuration and to any XML element that is missing when

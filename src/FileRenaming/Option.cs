@@ -97,17 +97,9 @@ namespace FileRenaming
 			}
 		}
 
-		/// <summary>
-		/// A Color has no XML form and would be read back empty, drawing the text black, so the
-		/// colour is left out of the file and keeps its default.
-		/// </summary>
 		private static XmlSerializer Serializer()
 		{
-			XmlAttributes ignore = new XmlAttributes();
-			ignore.XmlIgnore = true;
-			XmlAttributeOverrides overrides = new XmlAttributeOverrides();
-			overrides.Add(typeof(Configuration), "m_FontColor", ignore);
-			return new XmlSerializer(typeof(Configuration), overrides);
+			return new XmlSerializer(typeof(Configuration));
 		}
 
 		#region Windows Form Designer generated code

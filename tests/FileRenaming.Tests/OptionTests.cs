@@ -35,6 +35,10 @@ namespace FileRenaming.Tests
 		{
 			string szFolder = Ui.NewFolder();
 			MainControl form = Ui.Open();
+			// As if chosen in the font and colour dialogs of the CustomText tab.
+			Font font = new Font(FontFamily.GenericSerif, 20);
+			((Configuration)Ui.Field(form, "m_Configuration")).SetFont(font);
+			((Configuration)Ui.Field(form, "m_Configuration")).m_FontColor = Color.Red;
 			Ui.Answer(option =>
 			{
 				FilePrefixConfigurator prefix = Tab<FilePrefixConfigurator>(option);
@@ -52,8 +56,8 @@ namespace FileRenaming.Tests
 			Configuration taken = (Configuration)Ui.Field(form, "m_Configuration");
 			Assert.Equal("Trip_", taken.m_szFilePrefix);
 			Assert.Equal("Holidays", taken.m_szCustomText);
-			Assert.Equal(16, taken.FontOption().Size);
-			Assert.Equal(Color.Gray.ToArgb(), taken.m_FontColor.ToArgb());
+			Assert.Equal(20, taken.FontOption().Size);
+			Assert.Equal(Color.Red.ToArgb(), taken.m_FontColor.ToArgb());
 			form.Close();
 
 			Configuration loaded = Option.LoadConfiguration();
@@ -65,7 +69,9 @@ namespace FileRenaming.Tests
 			Assert.Equal(Configuration.Position.TopLeft, loaded.m_TextPosition);
 			Assert.Equal("Holidays", loaded.m_szCustomText);
 			Assert.Equal(Configuration.DataCollectionModes.DTFileLastWriteTime, loaded.m_FirstDataCollectionMode);
-			Assert.Equal(Color.Gray.ToArgb(), loaded.m_FontColor.ToArgb());
+			Assert.Equal(font.Name, loaded.FontOption().Name);
+			Assert.Equal(20, loaded.FontOption().Size);
+			Assert.Equal(Color.Red.ToArgb(), loaded.m_FontColor.ToArgb());
 
 			// The next start renames with the saved prefix, pattern and date source.
 			string a = Ui.Picture(szFolder, "a.jpg");
