@@ -32,9 +32,10 @@ namespace FileRenaming
 		{
 			string szErrorMessage = null;
 			int nErrorCounter = 0;
+			Image objImage = null;
 			try
 			{
-				Image objImage = Image.FromFile(m_Item.m_sFileName, true);
+				objImage = Image.FromFile(m_Item.m_sFileName, true);
 				ImageCodecInfo[] arrCodec = ImageCodecInfo.GetImageEncoders();
 				ImageCodecInfo Jpg = null;
 				// The first encoder with MIME type image/jpeg wins. If there is none, Jpg stays
@@ -133,7 +134,9 @@ namespace FileRenaming
 				}
 
 				// cleanup
-				objImage = null;
+				objGraphics.Dispose();
+				objBrushShadow.Dispose();
+				objBrushText.Dispose();
 				format = null;
 				objBrushText = null;
 				GC.Collect();
@@ -143,6 +146,14 @@ namespace FileRenaming
 				szErrorMessage = "Error occured 1006" + System.Environment.NewLine;
 				UTL_Logger.AddMessage(szErrorMessage);
 				nErrorCounter++;
+			}
+			finally
+			{
+				// The source file stays locked until its image is disposed, on every path.
+				if (objImage != null)
+				{
+					objImage.Dispose();
+				}
 			}
 			if (nErrorCounter == 0)
 			{
