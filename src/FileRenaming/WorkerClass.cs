@@ -274,8 +274,8 @@ namespace FileRenaming
                     string szRandomFileFormat = "{0}{1}{2}{3:";
                     // Builds the zero padding for the random number: one "0" per pass while the
                     // low counter stays below the high value, which is divided by ten and rounded
-                    // up each pass. For 5 files ihigh is 10, passes give 10, 1 and stop, so the
-                    // format becomes "{0}{1}{2}{3:00}{4}".
+                    // up each pass. For 5 files ihigh is 10: the first pass adds a "0" and makes
+                    // it 1, the second stops, so the format becomes "{0}{1}{2}{3:0}{4}".
                     for (iHighDivision = ihigh, iLowDivision = 0; iLowDivision < iHighDivision; iHighDivision = (int)Math.Ceiling((decimal)iHighDivision / 10), ++iLowDivision)
                     {
                         szRandomFileFormat += "0";
@@ -296,13 +296,16 @@ namespace FileRenaming
                             int irandomLimit = r.Next(0, m_FileNamesList.Count);
                             int irandomValue = 0;
                             String szFileName;
+                            int iDraws = 0;
                             do
                             {
                                 // Numbers fall between 1 and ihigh - 1, leaving roughly twice as
-                                // many slots as files so the redraw loop ends quickly.
+                                // many slots as files so the redraw loop ends quickly. A number
+                                // held by an existing file, maybe this one, is drawn again at most
+                                // ihigh times, since the folder may hold every number.
                                 irandomValue = r.Next(1, ihigh);
                                 szFileName = String.Format(szRandomFileFormat, szDirectory, Path.DirectorySeparatorChar, m_Configuration.m_szFilePrefix, irandomValue, szExtension);
-                            } while (oRadomCheck.TryGetValue(irandomValue, out irandomLimit) || File.Exists(szFileName));
+                            } while (oRadomCheck.TryGetValue(irandomValue, out irandomLimit) || (File.Exists(szFileName) && ++iDraws < ihigh));
                             oRadomCheck.Add(irandomValue, irandomValue);
                             sMessage = "Completed"; ;
                             try
@@ -409,14 +412,14 @@ namespace FileRenaming
                                         szFileName = GetNewFileNameWithIndex(szFileName);
                                     }
                                     File.Move(fp.m_sFileName, szFileName);
-                                    FileProperties oFileIndex = new FileProperties();
-                                    oFileIndex.m_sFileName = szFileName;
-                                    m_TempFileNamesList.Add(oFileIndex);
-                                    // The entry is removed only when the old name no longer
+                                    // The entry is replaced only when the old name no longer
                                     // exists, so a rename to the same name keeps its place and is
                                     // not added twice when the lists are merged.
                                     if (!File.Exists(m_FileNamesList[i].m_sFileName))
                                     {
+                                        FileProperties oFileIndex = new FileProperties();
+                                        oFileIndex.m_sFileName = szFileName;
+                                        m_TempFileNamesList.Add(oFileIndex);
                                         m_FileNamesList.RemoveAt(i);
                                         --i;
                                     }
@@ -490,13 +493,14 @@ namespace FileRenaming
                             // renamed.
                             if (aFileInfo.m_bDataCollected)
                             {
-                                // Retries with the next index until the move succeeds, so an index
-                                // already taken by an existing file is skipped; every failed try
-                                // counts as an error. A move that keeps failing for another reason
-                                // keeps this loop running.
+                                // Retries with the next index while the move fails on a name
+                                // already taken by an existing file, so that index is skipped;
+                                // every failed try counts as an error. A move that fails for
+                                // another reason leaves the file as it is.
                                 while (!bSucceeded)
                                 {
                                     iFileIndex = iFileIndex + 1;
+                                    String szNewFileName = "";
                                     try
                                     {
                                         String szAppendText = "";
@@ -504,17 +508,25 @@ namespace FileRenaming
                                         {
                                             szAppendText = "_" + Path.GetFileNameWithoutExtension(aFileInfo.m_sFileName);
                                         }
-                                        String szNewFileName = Path.GetDirectoryName(aFileInfo.m_sFileName);
+                                        szNewFileName = Path.GetDirectoryName(aFileInfo.m_sFileName);
                                         szNewFileName = szNewFileName + Path.DirectorySeparatorChar + m_Configuration.m_szFilePrefix + iFileIndex + szAppendText + Path.GetExtension(aFileInfo.m_sFileName);
                                         File.Move(aFileInfo.m_sFileName, szNewFileName);
                                         FileProperties oFileIndex = new FileProperties();
                                         oFileIndex.m_sFileName = szNewFileName;
                                         m_TempFileNamesList.Add(oFileIndex);
+                                        // The moved file leaves the working list, as in the other
+                                        // renames, and comes back under its new name on the merge.
+                                        m_FileNamesList.RemoveAt(ifiles);
+                                        --ifiles;
                                         bSucceeded = true;
                                     }
                                     catch
                                     {
                                         ++ierrors;
+                                        if (!File.Exists(szNewFileName))
+                                        {
+                                            break;
+                                        }
                                     }
                                 }
                             }

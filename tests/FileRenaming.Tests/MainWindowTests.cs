@@ -270,10 +270,13 @@ namespace FileRenaming.Tests
 		[Fact]
 		public void AppendIndexKeepsTheOldName()
 		{
-			MainControl form = Window(Ui.ExifPicture(m_szFolder, "a.jpg"));
+			// The second name, with the index in front, is too long for the file system.
+			string szLong = new string('b', 245) + ".jpg";
+			MainControl form = Window(Ui.ExifPicture(m_szFolder, "a.jpg"), Ui.ExifPicture(m_szFolder, szLong));
 			Ui.Click(form, "Append Index to File name");
-			Assert.Equal(new[] { "IR_10000001_a.jpg" }, OnDisk());
-			Assert.Equal(new[] { "IR_10000001_a.jpg" }, Ui.Items(form));
+			Assert.Equal(new[] { "IR_10000001_a.jpg", szLong }, OnDisk());
+			Assert.Equal(new[] { "IR_10000001_a.jpg", szLong }, Ui.Items(form));
+			Assert.Contains("Renaming file based on index completed with 1 Error", Ui.Log(form));
 		}
 
 		[Fact]
@@ -288,6 +291,17 @@ namespace FileRenaming.Tests
 				Assert.Matches(@"^IR_\d+\.jpg$", name);
 			}
 			Assert.Equal(names, Ui.Items(form));
+		}
+
+		[Fact]
+		public void RenameRandomTwiceOnOnePicture()
+		{
+			// One picture has the single number 1, which its own name already holds the second time.
+			MainControl form = Window(Ui.Picture(m_szFolder, "a.jpg"));
+			Ui.Click(form, "Rename Random");
+			Ui.Click(form, "Rename Random");
+			Assert.Equal(new[] { "IR_1.jpg" }, OnDisk());
+			Assert.Equal(new[] { "IR_1.jpg" }, Ui.Items(form));
 		}
 
 		[Fact]
