@@ -158,6 +158,7 @@ namespace FileRenaming
                     runs++;
                     software.SetValue("RunCounter", runs);
                 }
+                software.Close();
             
             }catch{ }
 
@@ -851,6 +852,7 @@ namespace FileRenaming
                         }
                         else
                         {
+                            if (pictureBoxPreview.Image != null) pictureBoxPreview.Image.Dispose();
                             pictureBoxPreview.Image = null;
                         }
                     }
@@ -858,11 +860,13 @@ namespace FileRenaming
                     {
 				        sMessage = "Error occured 10003" + Environment.NewLine;
 				        AddMessage(sMessage);
+                        if (pictureBoxPreview.Image != null) pictureBoxPreview.Image.Dispose();
                         pictureBoxPreview.Image = null;
                     }
                 }
                 else
                 {
+                    if (pictureBoxPreview.Image != null) pictureBoxPreview.Image.Dispose();
                     pictureBoxPreview.Image = null;
                 }
                 mMutex.ReleaseMutex();
