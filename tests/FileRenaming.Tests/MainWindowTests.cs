@@ -296,7 +296,7 @@ namespace FileRenaming.Tests
 		[Fact]
 		public void RenameRandomTwiceOnOnePicture()
 		{
-			// One picture has the single number 1, which its own name already holds the second time.
+			// A lone picture can only get number 1, which its own name holds on the second run.
 			MainControl form = Window(Ui.Picture(m_szFolder, "a.jpg"));
 			Ui.Click(form, "Rename Random");
 			Ui.Click(form, "Rename Random");
