@@ -51,11 +51,11 @@ namespace FileRenaming
 		private System.Windows.Forms.MenuItem menuItemRename;
 		private System.Windows.Forms.MenuItem menuItemOpenFile;
 		private System.Windows.Forms.MenuItem menuItemOpenDirectory;
-		private System.Windows.Forms.MenuItem menuItem1View;
-		private System.Windows.Forms.MenuItem menuItem1AutoFit;
-		private System.Windows.Forms.MenuItem menuItem1KeepRatio;
-		private System.Windows.Forms.MenuItem menuItem1AutoFitClone;
-		private System.Windows.Forms.MenuItem menuItem1KeepRatioClone;
+		private System.Windows.Forms.MenuItem menuItemView;
+		private System.Windows.Forms.MenuItem menuItemAutoFit;
+		private System.Windows.Forms.MenuItem menuItemKeepRatio;
+		private System.Windows.Forms.MenuItem menuItemAutoFitClone;
+		private System.Windows.Forms.MenuItem menuItemKeepRatioClone;
 		private System.Windows.Forms.MainMenu mainMenuMain;
 		private System.Windows.Forms.MenuItem menuItemActionAddDateToImages;
 		private System.Windows.Forms.DataGrid dataGridImageInfo;
@@ -73,7 +73,7 @@ namespace FileRenaming
 		private System.Windows.Forms.MenuItem menuItemEdit;
 		private System.Windows.Forms.MenuItem menuItemEditSplitter;
 		private System.Windows.Forms.MenuItem menuItemActionSplitter;
-		private System.Windows.Forms.MenuItem menuItemReizeSplitter;
+		private System.Windows.Forms.MenuItem menuItemAppendSplitter;
 		private System.Windows.Forms.MenuItem menuItemOptionMenu;
 		private System.Windows.Forms.MenuItem menuItemCheckForUpdate;
 		private System.Windows.Forms.MenuItem menuItemHelp;
@@ -84,8 +84,8 @@ namespace FileRenaming
 		private System.Windows.Forms.Splitter splitterVertical;
 		private System.Windows.Forms.Panel panelPicture;
 		private System.Windows.Forms.ListBox listBoxFileList;
-		private System.Windows.Forms.MenuItem menuItem1;
-		private System.Windows.Forms.MenuItem menuItem2;
+		private System.Windows.Forms.MenuItem menuItemRandomSplitter;
+		private System.Windows.Forms.MenuItem menuItemRenameRandom;
 		private System.ComponentModel.IContainer components;
 
 		#region Constructor / Destructore
@@ -128,10 +128,10 @@ namespace FileRenaming
 
 			// The context menu holds clones of the View items. The click handlers toggle both
 			// copies so their check marks stay in step.
-			menuItem1AutoFitClone = menuItem1AutoFit.CloneMenu();
-			menuItem1KeepRatioClone = menuItem1KeepRatio.CloneMenu();
-			contextMenuPicture.MenuItems.Add(menuItem1AutoFitClone);
-			contextMenuPicture.MenuItems.Add(menuItem1KeepRatioClone);
+			menuItemAutoFitClone = menuItemAutoFit.CloneMenu();
+			menuItemKeepRatioClone = menuItemKeepRatio.CloneMenu();
+			contextMenuPicture.MenuItems.Add(menuItemAutoFitClone);
+			contextMenuPicture.MenuItems.Add(menuItemKeepRatioClone);
 
 			// The window title shows the running assembly's version.
 			this.Text += " - v" + System.Reflection.Assembly.GetExecutingAssembly().GetName().Version;
@@ -200,8 +200,8 @@ namespace FileRenaming
 			this.components = new System.ComponentModel.Container();
 			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(MainControl));
 			this.contextMenuPicture = new System.Windows.Forms.ContextMenu();
-			this.menuItem1AutoFit = new System.Windows.Forms.MenuItem();
-			this.menuItem1KeepRatio = new System.Windows.Forms.MenuItem();
+			this.menuItemAutoFit = new System.Windows.Forms.MenuItem();
+			this.menuItemKeepRatio = new System.Windows.Forms.MenuItem();
 			this.pictureBoxPreview = new System.Windows.Forms.PictureBox();
 			this.LogingChannel = new System.Windows.Forms.TextBox();
 			this.dataGridImageInfo = new System.Windows.Forms.DataGrid();
@@ -223,14 +223,14 @@ namespace FileRenaming
 			this.menuItemModifyFiles = new System.Windows.Forms.MenuItem();
 			this.menuItemRename = new System.Windows.Forms.MenuItem();
 			this.menuItemAddIndexToFileName = new System.Windows.Forms.MenuItem();
-			this.menuItemReizeSplitter = new System.Windows.Forms.MenuItem();
+			this.menuItemAppendSplitter = new System.Windows.Forms.MenuItem();
 			this.menuItemAppendDates = new System.Windows.Forms.MenuItem();
 			this.menuItemAppendIndex = new System.Windows.Forms.MenuItem();
-			this.menuItem1 = new System.Windows.Forms.MenuItem();
-			this.menuItem2 = new System.Windows.Forms.MenuItem();
+			this.menuItemRandomSplitter = new System.Windows.Forms.MenuItem();
+			this.menuItemRenameRandom = new System.Windows.Forms.MenuItem();
 			this.menuItemOptionMenu = new System.Windows.Forms.MenuItem();
 			this.menuItemOption = new System.Windows.Forms.MenuItem();
-			this.menuItem1View = new System.Windows.Forms.MenuItem();
+			this.menuItemView = new System.Windows.Forms.MenuItem();
 			this.menuItemAbout = new System.Windows.Forms.MenuItem();
 			this.menuItemCheckForUpdate = new System.Windows.Forms.MenuItem();
 			this.menuItemAboutAbout = new System.Windows.Forms.MenuItem();
@@ -249,19 +249,19 @@ namespace FileRenaming
 			this.panelPicture.SuspendLayout();
 			this.SuspendLayout();
 			// 
-			// menuItem1AutoFit
+			// menuItemAutoFit
 			// 
-			this.menuItem1AutoFit.Checked = true;
-			this.menuItem1AutoFit.Index = 0;
-			this.menuItem1AutoFit.Text = "Image Auto Fit";
-			this.menuItem1AutoFit.Click += new System.EventHandler(this.menuItem1AutoFit_Click);
+			this.menuItemAutoFit.Checked = true;
+			this.menuItemAutoFit.Index = 0;
+			this.menuItemAutoFit.Text = "Image Auto Fit";
+			this.menuItemAutoFit.Click += new System.EventHandler(this.menuItemAutoFit_Click);
 			// 
-			// menuItem1KeepRatio
+			// menuItemKeepRatio
 			// 
-			this.menuItem1KeepRatio.Checked = true;
-			this.menuItem1KeepRatio.Index = 1;
-			this.menuItem1KeepRatio.Text = "Image Keep Ratio";
-			this.menuItem1KeepRatio.Click += new System.EventHandler(this.menuItem1KeepRatio_Click);
+			this.menuItemKeepRatio.Checked = true;
+			this.menuItemKeepRatio.Index = 1;
+			this.menuItemKeepRatio.Text = "Image Keep Ratio";
+			this.menuItemKeepRatio.Click += new System.EventHandler(this.menuItemKeepRatio_Click);
 			// 
 			// pictureBoxPreview
 			// 
@@ -310,7 +310,7 @@ namespace FileRenaming
             this.menuItemEdit,
             this.menuItemAction,
             this.menuItemOptionMenu,
-            this.menuItem1View,
+            this.menuItemView,
             this.menuItemAbout});
 			// 
 			// menuItemFile
@@ -417,11 +417,11 @@ namespace FileRenaming
 			this.menuItemModifyFiles.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
             this.menuItemRename,
             this.menuItemAddIndexToFileName,
-            this.menuItemReizeSplitter,
+            this.menuItemAppendSplitter,
             this.menuItemAppendDates,
             this.menuItemAppendIndex,
-            this.menuItem1,
-            this.menuItem2});
+            this.menuItemRandomSplitter,
+            this.menuItemRenameRandom});
 			this.menuItemModifyFiles.Text = "Modify &Files name";
 			// 
 			// menuItemRename
@@ -437,10 +437,10 @@ namespace FileRenaming
 			this.menuItemAddIndexToFileName.Text = "Add Index to File name (rename)";
 			this.menuItemAddIndexToFileName.Click += new System.EventHandler(this.menuItemAddIndexToFileName_Click);
 			// 
-			// menuItemReizeSplitter
+			// menuItemAppendSplitter
 			// 
-			this.menuItemReizeSplitter.Index = 2;
-			this.menuItemReizeSplitter.Text = "-";
+			this.menuItemAppendSplitter.Index = 2;
+			this.menuItemAppendSplitter.Text = "-";
 			// 
 			// menuItemAppendDates
 			// 
@@ -455,16 +455,16 @@ namespace FileRenaming
 			this.menuItemAppendIndex.Text = "Append Index to File name";
 			this.menuItemAppendIndex.Click += new System.EventHandler(this.menuItemAppendIndex_Click);
 			// 
-			// menuItem1
+			// menuItemRandomSplitter
 			// 
-			this.menuItem1.Index = 5;
-			this.menuItem1.Text = "-";
+			this.menuItemRandomSplitter.Index = 5;
+			this.menuItemRandomSplitter.Text = "-";
 			// 
-			// menuItem2
+			// menuItemRenameRandom
 			// 
-			this.menuItem2.Index = 6;
-			this.menuItem2.Text = "Rename Random";
-			this.menuItem2.Click += new System.EventHandler(this.menuItem2_Click);
+			this.menuItemRenameRandom.Index = 6;
+			this.menuItemRenameRandom.Text = "Rename Random";
+			this.menuItemRenameRandom.Click += new System.EventHandler(this.menuItemRenameRandom_Click);
 			// 
 			// menuItemOptionMenu
 			// 
@@ -477,15 +477,15 @@ namespace FileRenaming
 			// 
 			this.menuItemOption.Index = 0;
 			this.menuItemOption.Text = "Change Options";
-			this.menuItemOption.Click += new System.EventHandler(this.menuItem4_Click);
+			this.menuItemOption.Click += new System.EventHandler(this.menuItemOption_Click);
 			// 
-			// menuItem1View
+			// menuItemView
 			// 
-			this.menuItem1View.Index = 4;
-			this.menuItem1View.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
-            this.menuItem1AutoFit,
-            this.menuItem1KeepRatio});
-			this.menuItem1View.Text = "&View";
+			this.menuItemView.Index = 4;
+			this.menuItemView.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+            this.menuItemAutoFit,
+            this.menuItemKeepRatio});
+			this.menuItemView.Text = "&View";
 			// 
 			// menuItemAbout
 			// 
@@ -500,7 +500,7 @@ namespace FileRenaming
 			// 
 			this.menuItemCheckForUpdate.Index = 0;
 			this.menuItemCheckForUpdate.Text = "Check for update";
-			this.menuItemCheckForUpdate.Click += new System.EventHandler(this.menuItem1_Click);
+			this.menuItemCheckForUpdate.Click += new System.EventHandler(this.menuItemCheckForUpdate_Click);
 			// 
 			// menuItemAboutAbout
 			// 
@@ -513,7 +513,7 @@ namespace FileRenaming
 			// 
 			this.menuItemHelp.Index = 2;
 			this.menuItemHelp.Text = "&Help";
-			this.menuItemHelp.Click += new System.EventHandler(this.menuItem3_Click);
+			this.menuItemHelp.Click += new System.EventHandler(this.menuItemHelp_Click);
 			// 
 			// progressBar
 			// 
@@ -817,14 +817,14 @@ namespace FileRenaming
                             // Off gives the real size with scrollbars. On with keep-ratio fits the
                             // image by KeepRatio. On without it stretches the image to the whole
                             // panel.
-                            if (!menuItem1AutoFit.Checked)
+                            if (!menuItemAutoFit.Checked)
                             {
                                 pictureBoxPreview.SizeMode = PictureBoxSizeMode.AutoSize;
                                 panelPicture.AutoScroll = true;
                             }
                             else
                             {
-                                if (menuItem1KeepRatio.Checked)
+                                if (menuItemKeepRatio.Checked)
                                 {
                                     pictureBoxPreview.SizeMode = PictureBoxSizeMode.StretchImage;
                                     KeepRatio(l_Img.Width, l_Img.Height, panelPicture.Width, panelPicture.Height);
@@ -1005,7 +1005,7 @@ namespace FileRenaming
 		{
 			try
 			{
-				if (m_MouseDown && !menuItem1AutoFit.Checked)
+				if (m_MouseDown && !menuItemAutoFit.Checked)
 				{
 					Point pt = new Point();
 					Point ptdiff = new Point();
@@ -1161,17 +1161,17 @@ namespace FileRenaming
 			StartRename();
 		}
 
-		private void menuItem1AutoFit_Click(object sender, System.EventArgs e)
+		private void menuItemAutoFit_Click(object sender, System.EventArgs e)
 		{
-			menuItem1AutoFitClone.Checked = !menuItem1AutoFitClone.Checked;
-			this.menuItem1AutoFit.Checked = !this.menuItem1AutoFit.Checked;
+			menuItemAutoFitClone.Checked = !menuItemAutoFitClone.Checked;
+			this.menuItemAutoFit.Checked = !this.menuItemAutoFit.Checked;
 			UpdatePictureDisplay();
 		}
 
-		private void menuItem1KeepRatio_Click(object sender, System.EventArgs e)
+		private void menuItemKeepRatio_Click(object sender, System.EventArgs e)
 		{
-			menuItem1KeepRatioClone.Checked = !menuItem1KeepRatioClone.Checked;
-			this.menuItem1KeepRatio.Checked = !this.menuItem1KeepRatio.Checked;
+			menuItemKeepRatioClone.Checked = !menuItemKeepRatioClone.Checked;
+			this.menuItemKeepRatio.Checked = !this.menuItemKeepRatio.Checked;
 			UpdatePictureDisplay();
 		}
 
@@ -1193,7 +1193,7 @@ namespace FileRenaming
 		{
             UTL_Logger.AddMessage(a_Message);
 		}
-		private void menuItem1_Click(object sender, System.EventArgs e)
+		private void menuItemCheckForUpdate_Click(object sender, System.EventArgs e)
 		{
 			CheckForUpdate();
 		}
@@ -1268,11 +1268,11 @@ namespace FileRenaming
 			clear_list();
 		}
 
-		private void menuItem3_Click(object sender, System.EventArgs e)
+		private void menuItemHelp_Click(object sender, System.EventArgs e)
 		{
 			try
 			{
-				System.Diagnostics.Process.Start("http://www.bradario.example/software/");
+				System.Diagnostics.Process.Start(FormAboutBox.WebPage);
 			}catch{}
 		}
 
@@ -1386,7 +1386,7 @@ namespace FileRenaming
 			StartModifyFiles();
 		}
 
-		private void menuItem4_Click(object sender, System.EventArgs e)
+		private void menuItemOption_Click(object sender, System.EventArgs e)
 		{
 			m_Option = new Option(m_Configuration);
 			if (m_Option.ShowDialog(this) == DialogResult.OK)
@@ -1401,7 +1401,7 @@ namespace FileRenaming
 			UpdatePictureDisplay();
 		}
 
-		private void menuItem2_Click(object sender, System.EventArgs e)
+		private void menuItemRenameRandom_Click(object sender, System.EventArgs e)
 		{
 			// Random renaming uses the same worker and wait-dialog pattern, with append mode off.
 			m_bAppendMode = false;
