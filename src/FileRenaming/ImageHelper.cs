@@ -57,8 +57,6 @@ namespace FileRenaming
 				objGraphics.InterpolationMode = InterpolationMode.HighQualityBicubic;
 				objGraphics.PixelOffsetMode = PixelOffsetMode.HighQuality;
 
-				Font objGraphicsFont = m_FontOption;
-
 				// Create a string format
 				StringFormat format = new StringFormat();
 				format.Alignment = ComputeHorizentalAlignement();
@@ -75,13 +73,13 @@ namespace FileRenaming
 				Color color = Color.FromArgb(64, m_FontColor);
 				Brush objBrushShadow = new SolidBrush(color);
 
-				objGraphics.DrawString(m_szText, objGraphicsFont, objBrushShadow, rect, format);
+				objGraphics.DrawString(m_szText, m_FontOption, objBrushShadow, rect, format);
 
 				rect = ComputeRectangle(objImage.Width - 1, objImage.Height - 1);
 
 				color = Color.FromArgb(130, m_FontColor);
 				Brush objBrushText = new SolidBrush(color);
-				objGraphics.DrawString(m_szText, objGraphicsFont, objBrushText, rect, format);
+				objGraphics.DrawString(m_szText, m_FontOption, objBrushText, rect, format);
 
 				string TempFileName = System.IO.Path.GetDirectoryName(m_Item.m_sFileName);
 
@@ -102,8 +100,7 @@ namespace FileRenaming
 					{
 						if (Jpg != null)
 						{
-							EncoderParameters encoderParameters;
-							encoderParameters = new EncoderParameters();
+							EncoderParameters encoderParameters = new EncoderParameters();
 							encoderParameters.Param[0] = new EncoderParameter(Encoder.Quality, 100L);
 							objImage.Save(TempFileName, Jpg, encoderParameters);
 						}

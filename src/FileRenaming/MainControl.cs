@@ -657,15 +657,15 @@ namespace FileRenaming
 		{
             try
             {
-				string[] dirs = Directory.GetFiles(myPath, "*.jpg");
-				foreach (string dir in dirs)
+				string[] files = Directory.GetFiles(myPath, "*.jpg");
+				foreach (string file in files)
 				{
 					FileProperties myFileProps = new FileProperties();
-                    myFileProps.m_sFileName = dir;
+                    myFileProps.m_sFileName = file;
 					m_FileNamesList.Add(myFileProps);
 				}
 
-                dirs = Directory.GetDirectories(myPath);
+                string[] dirs = Directory.GetDirectories(myPath);
                 foreach (string dir in dirs)
                 {
                     DirSearch(dir);
@@ -737,9 +737,8 @@ namespace FileRenaming
 
 			listBoxFileList.Items.Clear();
 			int index = -1;
-			foreach (object O in m_FileNamesList)
+			foreach (FileProperties F in m_FileNamesList)
 			{
-				FileProperties F = (FileProperties)O;
 				int i = listBoxFileList.Items.Add(F.m_sFileName);
 				if (SelectedItem.Length != 0 && F.m_sFileName == SelectedItem)
 				{
@@ -786,18 +785,16 @@ namespace FileRenaming
                             string sOrigDateTime = "NA";
                             try
                             {
-                                DateTime a = l_ImageInfo.DTOrig;
+                                DateTime dtOrig = l_ImageInfo.DTOrig;
                                 // Day/month/year hour:minute:second with no zero padding; the file
                                 // dates below use the same layout.
-                                sOrigDateTime = a.Day + "/" + a.Month + "/" + a.Year + " " +
-                                                a.Hour + ":" + a.Minute + ":" + a.Second;
+                                sOrigDateTime = dtOrig.Day + "/" + dtOrig.Month + "/" + dtOrig.Year + " " +
+                                                dtOrig.Hour + ":" + dtOrig.Minute + ":" + dtOrig.Second;
                             }
                             catch {}
                             FileInfo l_FileInfo = new FileInfo(listBoxFileList.SelectedItem.ToString());
                             string sSize = l_FileInfo.Length.ToString();
-                            string sLastModified = "";
-
-                            sLastModified = l_FileInfo.LastWriteTime.Day + "/" + l_FileInfo.LastWriteTime.Month + "/" + l_FileInfo.LastWriteTime.Year + " " +
+                            string sLastModified = l_FileInfo.LastWriteTime.Day + "/" + l_FileInfo.LastWriteTime.Month + "/" + l_FileInfo.LastWriteTime.Year + " " +
                                                 l_FileInfo.LastWriteTime.Hour + ":" + l_FileInfo.LastWriteTime.Minute + ":" + l_FileInfo.LastWriteTime.Second;
                             string sLastAccess = l_FileInfo.LastAccessTime.Day + "/" + l_FileInfo.LastAccessTime.Month + "/" + l_FileInfo.LastAccessTime.Year + " " +
                                                 l_FileInfo.LastAccessTime.Hour + ":" + l_FileInfo.LastAccessTime.Minute + ":" + l_FileInfo.LastAccessTime.Second;
@@ -884,8 +881,8 @@ namespace FileRenaming
         {
             try
             {
-                float RatioImage = (float)ImageW / (float)ImageH;
-                float RatioPicture = (float)PictureW / (float)PictureH;
+                float RatioImage = (float)ImageW / ImageH;
+                float RatioPicture = (float)PictureW / PictureH;
                 // Both sizes must be strictly smaller than the panel, so a size equal to the
                 // panel's always takes one more step.
                 if (Math.Abs(RatioPicture - RatioImage) < 0.1 && PictureW < panelPicture.Width && PictureH < panelPicture.Height)
@@ -900,13 +897,13 @@ namespace FileRenaming
                 if (PictureW > panelPicture.Width)
                 {
                     PictureW--;
-                    PictureH = (int)((float)PictureW / RatioImage);
+                    PictureH = (int)(PictureW / RatioImage);
                     KeepRatio(ImageW, ImageH, PictureW, PictureH);
                 }
                 else
                 {
                     PictureH--;
-                    PictureW = (int)((float)PictureH * RatioImage);
+                    PictureW = (int)(PictureH * RatioImage);
                     KeepRatio(ImageW, ImageH, PictureW, PictureH);
                 }
             }
@@ -1013,8 +1010,8 @@ namespace FileRenaming
 					pt.X = e.X + pLoc.X;
 					pt.Y = e.Y + pLoc.Y;
 
-					ptdiff.X = (pt.X - m_MouseDownPosition.X) / 1;
-					ptdiff.Y = (pt.Y - m_MouseDownPosition.Y) / 1;
+					ptdiff.X = pt.X - m_MouseDownPosition.X;
+					ptdiff.Y = pt.Y - m_MouseDownPosition.Y;
 					// AutoScrollPosition reads back negative but is set with positive values,
 					// hence the negation.
 					pt.X = 0 - panelPicture.AutoScrollPosition.X;
@@ -1184,9 +1181,9 @@ namespace FileRenaming
 
 		void CheckForUpdate()
 		{
-			Update m_Update = new Update();
-			m_Update.ShowDialog(this);
-			m_Update.Dispose();
+			Update UpdateCheck = new Update();
+			UpdateCheck.ShowDialog(this);
+			UpdateCheck.Dispose();
 		}
 
 		void AddMessage(string a_Message)

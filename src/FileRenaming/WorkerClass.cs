@@ -69,7 +69,7 @@ namespace FileRenaming
                 if (m_FileNamesList.Count != 0)
                 {
                     m_MaxProgress = m_FileNamesList.Count;
-                    int i = 0;
+                    int counter = 0;
                     sMessage = "Modifing picture and adding custom text" + Environment.NewLine;
                     vAddMessage(sMessage);
                     for (int j = 0; j < m_FileNamesList.Count; j++)
@@ -80,7 +80,7 @@ namespace FileRenaming
                         {
                             ImageHelper imgHelper = new ImageHelper(fp, m_TempFileNamesList, m_Configuration.m_szCustomText, m_Configuration.m_szFilePrefix, m_Configuration.FontOption(), m_Configuration.m_FontColor, m_Configuration.m_TextPosition);
                             if (!imgHelper.AddTextToImage())
-                                ++i;
+                                ++counter;
                         }
                         else
                         {
@@ -90,7 +90,7 @@ namespace FileRenaming
                             --j;
                         }
                     }
-                    sMessage = "Completed modifing picture and adding custom text" + " with " + i + " erros" + Environment.NewLine;
+                    sMessage = "Completed modifing picture and adding custom text" + " with " + counter + " erros" + Environment.NewLine;
                     vAddMessage(sMessage);
                 }
                 // Runs even when the list was empty so the caller always gets an updated view.
@@ -185,9 +185,7 @@ namespace FileRenaming
                 sMessage = "Collecting files date information started..." + Environment.NewLine;
                 vAddMessage(sMessage);
                 DateTime dtStart = DateTime.Now;
-                int ifiles = 0;
-                int iProgress = 0;
-                for (ifiles = 0; ifiles < m_FileNamesList.Count; ++ifiles)
+                for (int ifiles = 0; ifiles < m_FileNamesList.Count; ++ifiles)
                 {
                     vUpdateProgress();
                     FileProperties fp = m_FileNamesList[ifiles];
@@ -199,20 +197,17 @@ namespace FileRenaming
                             if (m_Configuration.m_FirstDataCollectionMode == Configuration.DataCollectionModes.DTPictureTaken)
                             {
                                 gma.Drawing.ImageInfo.Info imageInfo = new gma.Drawing.ImageInfo.Info(fp.m_sFileName);
-                                DateTime dtCreationTime = new DateTime();
                                 try
                                 {
                                     // When the picture has no original capture date the access
                                     // throws ArgumentNullException and the second collection mode
                                     // is used instead.
-                                    dtCreationTime = imageInfo.DTOrig;
-                                    fp.m_dtCreationTime = dtCreationTime;
+                                    fp.m_dtCreationTime = imageInfo.DTOrig;
                                     fp.m_bDataCollected = true;
                                 }
                                 catch (ArgumentNullException ex)
                                 {
-                                    String m_szCapturedFileName = fp.m_sFileName;
-                                    vAddMessage(m_szCapturedFileName);
+                                    vAddMessage(fp.m_sFileName);
                                     vAddMessage("-> Originale DateTime Not found in the file using second option" + Environment.NewLine);
                                     fp.m_dtCreationTime = GetFileDateTime(fp.m_sFileName, m_Configuration.m_SecondDataCollectionMode);
                                     fp.m_bDataCollected = true;
@@ -239,7 +234,6 @@ namespace FileRenaming
                         m_FileNamesList.RemoveAt(ifiles);
                         --ifiles;
                     }
-                    ++iProgress;
                 }
                 GC.Collect();
                 DateTime dtEnd = DateTime.Now;
@@ -307,7 +301,7 @@ namespace FileRenaming
                                 szFileName = String.Format(szRandomFileFormat, szDirectory, Path.DirectorySeparatorChar, m_Configuration.m_szFilePrefix, irandomValue, szExtension);
                             } while (oRadomCheck.TryGetValue(irandomValue, out irandomLimit) || (File.Exists(szFileName) && ++iDraws < ihigh));
                             oRadomCheck.Add(irandomValue, irandomValue);
-                            sMessage = "Completed"; ;
+                            sMessage = "Completed";
                             try
                             {
                                 // A different existing file with the target name gets a "_001"
@@ -318,9 +312,9 @@ namespace FileRenaming
                                     szFileName = GetNewFileNameWithIndex(szFileName);
                                 }
                                 File.Move(fp.m_sFileName, szFileName);
-                                FileProperties oFileIndex = new FileProperties();
-                                oFileIndex.m_sFileName = szFileName;
-                                m_TempFileNamesList.Add(oFileIndex);
+                                FileProperties oRenamedFile = new FileProperties();
+                                oRenamedFile.m_sFileName = szFileName;
+                                m_TempFileNamesList.Add(oRenamedFile);
                                 // A moved file leaves the working list and waits in the temporary
                                 // list, so the index is stepped back to revisit the slot that now
                                 // holds the next file.
@@ -417,9 +411,9 @@ namespace FileRenaming
                                     // not added twice when the lists are merged.
                                     if (!File.Exists(m_FileNamesList[i].m_sFileName))
                                     {
-                                        FileProperties oFileIndex = new FileProperties();
-                                        oFileIndex.m_sFileName = szFileName;
-                                        m_TempFileNamesList.Add(oFileIndex);
+                                        FileProperties oRenamedFile = new FileProperties();
+                                        oRenamedFile.m_sFileName = szFileName;
+                                        m_TempFileNamesList.Add(oRenamedFile);
                                         m_FileNamesList.RemoveAt(i);
                                         --i;
                                     }
@@ -511,9 +505,9 @@ namespace FileRenaming
                                         szNewFileName = Path.GetDirectoryName(aFileInfo.m_sFileName);
                                         szNewFileName = szNewFileName + Path.DirectorySeparatorChar + m_Configuration.m_szFilePrefix + iFileIndex + szAppendText + Path.GetExtension(aFileInfo.m_sFileName);
                                         File.Move(aFileInfo.m_sFileName, szNewFileName);
-                                        FileProperties oFileIndex = new FileProperties();
-                                        oFileIndex.m_sFileName = szNewFileName;
-                                        m_TempFileNamesList.Add(oFileIndex);
+                                        FileProperties oRenamedFile = new FileProperties();
+                                        oRenamedFile.m_sFileName = szNewFileName;
+                                        m_TempFileNamesList.Add(oRenamedFile);
                                         // The moved file leaves the working list, as in the other
                                         // renames, and comes back under its new name on the merge.
                                         m_FileNamesList.RemoveAt(ifiles);
@@ -625,11 +619,11 @@ namespace FileRenaming
         private String GetNewFileNameWithIndex(String a_FileName)
         {
             String szFileName = a_FileName;
-            String sztemp = Path.GetDirectoryName(a_FileName) + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(a_FileName);
-            String sztemp1 = Path.GetExtension(a_FileName);
-            for (int ifiles = 1; ifiles < 1000; ++ifiles)
+            String szPathWithoutExtension = Path.GetDirectoryName(a_FileName) + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(a_FileName);
+            String szExtension = Path.GetExtension(a_FileName);
+            for (int iIndex = 1; iIndex < 1000; ++iIndex)
             {
-                szFileName = String.Format("{0}_{1:000}{2}", sztemp, ifiles, sztemp1);
+                szFileName = String.Format("{0}_{1:000}{2}", szPathWithoutExtension, iIndex, szExtension);
                 if (!File.Exists(szFileName))
                     break;
             }
