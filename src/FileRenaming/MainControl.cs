@@ -611,7 +611,7 @@ namespace FileRenaming
 
 		}
 		#endregion
-		#region Deconstruction
+		#region Main
 		/// <summary>
 		/// The main entry point for the application.
 		/// </summary>

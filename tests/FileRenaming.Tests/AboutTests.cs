@@ -6,8 +6,8 @@ using Xunit;
 namespace FileRenaming.Tests
 {
 	/// <summary>
-	/// Jobs 17 and 18: the About box, and the update check against a version served on this
-	/// machine at the test's UpdateUrl.
+	/// The About box, and the update check against a version served on this machine at the
+	/// test's UpdateUrl.
 	/// </summary>
 	public class AboutTests
 	{

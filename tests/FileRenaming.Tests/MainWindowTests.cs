@@ -10,7 +10,7 @@ using Xunit;
 namespace FileRenaming.Tests
 {
 	/// <summary>
-	/// Jobs 1 to 15 and 20, each run from the main window on real pictures.
+	/// The main window's jobs, each run from the window on real pictures.
 	/// </summary>
 	public class MainWindowTests : IDisposable
 	{

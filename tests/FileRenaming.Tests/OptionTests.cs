@@ -9,7 +9,7 @@ using Xunit;
 namespace FileRenaming.Tests
 {
 	/// <summary>
-	/// Job 16: Options > Change Options, and the date and file-name rules under it.
+	/// Options > Change Options, and the date and file-name rules under it.
 	/// </summary>
 	public class OptionTests : IDisposable
 	{
